@@ -41,6 +41,22 @@ namespace milavia {
         public int selectedItem = -1;
         int selectedItemOld = -1;
 
+        public dayView() {
+            fontSub = new Font("Arial", 8.25f, FontStyle.Bold);
+            fontTxt = new Font("Arial", 8.25f);
+            // done entries are struck through
+            fontSubFin = new Font("Arial", 8.25f, FontStyle.Bold | FontStyle.Strikeout);
+            fontTxtFin = new Font("Arial", 8.25f, FontStyle.Strikeout);
+
+            brushSub = new SolidBrush(Color.FromArgb(108, 118, 129));
+            brushTxt = new SolidBrush(Color.FromArgb(88, 98, 109));
+            brushFin = new SolidBrush(Color.FromArgb(168, 178, 189));
+
+            imgPrio1 = Image.FromFile(formMain.imgPath + "prio1.png");
+            imgPrio2 = Image.FromFile(formMain.imgPath + "prio2.png");
+            imgPrio3 = Image.FromFile(formMain.imgPath + "prio3.png");
+        }
+
         /// <summary>
         /// change the alpha-value of the color
         /// </summary>

@@ -35,22 +35,22 @@ namespace milavia
 		bool duplicate;
 
 		/// <summary>
-		/// The bitmaps load from ui\default under the startup folder when the type is first
+		/// The bitmaps load from ui/default under the startup folder when the type is first
 		/// initialized. A missing file makes that initialization fail.
 		/// </summary>
-		public static System.Drawing.Bitmap imgNote3 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_past_3.bmp");
-		public static System.Drawing.Bitmap imgOver3 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_past_3_over.bmp");
-		public static System.Drawing.Bitmap imgNote2 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_past_2.bmp");
-		public static System.Drawing.Bitmap imgOver2 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_past_2_over.bmp");
-		public static System.Drawing.Bitmap imgNote1 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_past_1.bmp");
-		public static System.Drawing.Bitmap imgOver1 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_past_1_over.bmp");
+		public static System.Drawing.Bitmap imgNote3 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_past_3.bmp");
+		public static System.Drawing.Bitmap imgOver3 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_past_3_over.bmp");
+		public static System.Drawing.Bitmap imgNote2 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_past_2.bmp");
+		public static System.Drawing.Bitmap imgOver2 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_past_2_over.bmp");
+		public static System.Drawing.Bitmap imgNote1 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_past_1.bmp");
+		public static System.Drawing.Bitmap imgOver1 = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_past_1_over.bmp");
 
-		public static System.Drawing.Bitmap imgNote3N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_next_3.bmp");
-		public static System.Drawing.Bitmap imgOver3N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_next_3_over.bmp");
-		public static System.Drawing.Bitmap imgNote2N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_next_2.bmp");
-		public static System.Drawing.Bitmap imgOver2N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_next_2_over.bmp");
-		public static System.Drawing.Bitmap imgNote1N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_next_1.bmp");
-		public static System.Drawing.Bitmap imgOver1N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\note_next_1_over.bmp");
+		public static System.Drawing.Bitmap imgNote3N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_next_3.bmp");
+		public static System.Drawing.Bitmap imgOver3N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_next_3_over.bmp");
+		public static System.Drawing.Bitmap imgNote2N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_next_2.bmp");
+		public static System.Drawing.Bitmap imgOver2N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_next_2_over.bmp");
+		public static System.Drawing.Bitmap imgNote1N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_next_1.bmp");
+		public static System.Drawing.Bitmap imgOver1N = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/note_next_1_over.bmp");
 
 		System.Collections.ArrayList alNotesCtrl;
 		System.Collections.ArrayList alNotesCtrlPast;
@@ -83,18 +83,18 @@ namespace milavia
 		public bool onDraw = false;
 
 		bool drwButIntersect = false;
-		System.Drawing.Image imgButPrev = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_prev.bmp");
-		System.Drawing.Image imgButPrevOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_prev_over.bmp");
-		System.Drawing.Image imgButPrevDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_prev_down.bmp");
-		System.Drawing.Image imgButNext = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_next.bmp");
-		System.Drawing.Image imgButNextOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_next_over.bmp");
-		System.Drawing.Image imgButNextDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_next_down.bmp");
-		System.Drawing.Image imgButClose = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_close.bmp");
-		System.Drawing.Image imgButCloseOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_close_over.bmp");
-		System.Drawing.Image imgButCloseDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_close_down.bmp");
-		System.Drawing.Image imgButPickdate = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_pickdate.bmp");
-		System.Drawing.Image imgButPickdateOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_pickdate_over.bmp");
-		System.Drawing.Image imgButPickdateDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "\\ui\\default\\but_pickdate_down.bmp");
+		System.Drawing.Image imgButPrev = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_prev.bmp");
+		System.Drawing.Image imgButPrevOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_prev_over.bmp");
+		System.Drawing.Image imgButPrevDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_prev_down.bmp");
+		System.Drawing.Image imgButNext = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_next.bmp");
+		System.Drawing.Image imgButNextOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_next_over.bmp");
+		System.Drawing.Image imgButNextDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_next_down.bmp");
+		System.Drawing.Image imgButClose = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_close.bmp");
+		System.Drawing.Image imgButCloseOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_close_over.bmp");
+		System.Drawing.Image imgButCloseDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_close_down.bmp");
+		System.Drawing.Image imgButPickdate = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_pickdate.bmp");
+		System.Drawing.Image imgButPickdateOver = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_pickdate_over.bmp");
+		System.Drawing.Image imgButPickdateDown = new System.Drawing.Bitmap(System.Windows.Forms.Application.StartupPath + "/ui/default/but_pickdate_down.bmp");
 
 		int selButId = -1;
 		int selButIdOld = -1;
@@ -114,6 +114,57 @@ namespace milavia
 
 		string[] sDaysShort = new string[] {"Su", "Mo", "Tu", "We", "Th", "Fr", 
 										  "Sa" };
+		public filofax()
+		{
+			InitializeComponent();
+
+			data = new System.Collections.ArrayList();
+			tmpData = new System.Collections.ArrayList();
+			sdALtmp = new System.Collections.ArrayList();
+			alAni = new System.Collections.ArrayList();
+			alPast = new System.Collections.ArrayList();
+			alNext = new System.Collections.ArrayList();
+			alNotesCtrl = new System.Collections.ArrayList();
+			alNotesCtrlPast = new System.Collections.ArrayList();
+			alNotesCtrlNext = new System.Collections.ArrayList();
+
+			imgPath = formMain.imgPath;
+			view = new dayView();
+			view.Location = new System.Drawing.Point(40, 30);
+			view.img = new System.Drawing.Bitmap(imgPath + "page.png");
+			view.imgSelItem = new System.Drawing.Bitmap(imgPath + "page_sel.png");
+
+			// One frame for each step of aniCount, 0 to 20.
+			for(int i = 0; i <= 20; i++)
+			{
+				alAni.Add(new System.Drawing.Bitmap(imgPath + "page_ani" + i.ToString() + ".png"));
+			}
+			aniImg = (System.Drawing.Image)alAni[0];
+
+			file = System.Windows.Forms.Application.StartupPath + "/entries.txt";
+			loadData(file);
+
+			// drawNotes fills exactly 14 markers a side, past ones left and next ones right.
+			for(int i = 0; i < 14; i++)
+			{
+				noteCtrl past = new noteCtrl(1, System.DateTime.Now.Ticks, true);
+				past.Location = new System.Drawing.Point(0, 30 + i * 24);
+				past.Visible = false;
+				alNotesCtrlPast.Add(past);
+				alNotesCtrl.Add(past);
+				Controls.Add(past);
+
+				noteCtrl next = new noteCtrl(1, System.DateTime.Now.Ticks, false);
+				next.Location = new System.Drawing.Point(570, 30 + i * 24);
+				next.Visible = false;
+				alNotesCtrlNext.Add(next);
+				alNotesCtrl.Add(next);
+				Controls.Add(next);
+			}
+
+			drawReg(600, 400, 0, 0, 14, null);
+		}
+
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -912,6 +963,8 @@ namespace milavia
 				gp.AddArc(x + w - r, y, r, r, 270, 90);
 				gp.AddArc(x + w - r, y + h - r, r, r, 0, 90);
 				gp.AddArc(x, y + h - r, r, r, 90, 90);
+				// Mono's GDI+ leaves an open figure out of the region, so the outline is closed.
+				gp.CloseFigure();
 				if(path != null)
 				{
 					gp.AddPath(path, true);
@@ -984,15 +1037,77 @@ namespace milavia
 
 		/// <summary>
 		/// Starts with the same animation state used for moving to an earlier date, and shows the
-		/// day before the current selDate.
+		/// current selDate.
 		/// </summary>
 		private void filofax_Load(object sender, System.EventArgs e)
 		{
 			aniCount = 20;
 			aniPrev = false;
 			bAni = true;
-			selDate = selDate.AddDays(-1);
 			updateData();
+		}
+
+		private void tAni_Tick(object sender, System.EventArgs e)
+		{
+			// A marker click sets one of these flags; the day change runs here on the UI thread.
+			if(invokeUpdatePast || invokeUpdateNext)
+			{
+				invokeUpdatePast = false;
+				invokeUpdateNext = false;
+				selectDate(invokeUpdateDate);
+			}
+
+			if(bAni)
+			{
+				aniImg = (System.Drawing.Image)alAni[aniCount];
+				draw();
+				if(aniPrev)
+				{
+					aniCount++;
+				}
+				else
+				{
+					aniCount--;
+				}
+				if(aniCount < 0 || aniCount > 20)
+				{
+					bAni = false;
+					view.o = 0;
+					drawNotes();
+					draw();
+				}
+			}
+			else if(view.o < 255)
+			{
+				// The day's entries fade in.
+				draw();
+			}
+		}
+
+		private void filofax_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			mouseDown = true;
+			mouse_offset = new System.Drawing.Point(Location.X - System.Windows.Forms.Control.MousePosition.X, Location.Y - System.Windows.Forms.Control.MousePosition.Y);
+			drawButtons(null, false);
+			switch(selButId / 10)
+			{
+				case 1:
+					selectDate(selDate.AddDays(-1));
+					break;
+				case 2:
+					selectDate(selDate.AddDays(1));
+					break;
+				case 3:
+					cal.SetDate(selDate);
+					pCalBack.Visible = true;
+					cal.Visible = true;
+					butOkSel.Visible = true;
+					butCancelSel.Visible = true;
+					break;
+				case 4:
+					Hide();
+					break;
+			}
 		}
 
 		private void filofax_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)

@@ -141,6 +141,85 @@ namespace milavia {
 		int nmSizeX, nmSizeY, SizeX, SizeY;
 		
 		
+		public formMain() {
+			InitializeComponent();
+			
+			// The installer made this key and its serial value; create them when they are missing.
+			RegistryKey rgKey = Registry.CurrentUser.CreateSubKey("Software\\io\\ot05");
+			if(rgKey.GetValue("sn") == null){
+				rgKey.SetValue("sn", "");
+			}
+			rgKey.Close();
+			
+			getRegestry();
+			
+			ContexMenuStrings = createContexMenuStrings(contextMenu1);
+			advMenu = new Utility.AdvMenu.AdvMenu();
+			createImagelist();
+			createMenu();
+			
+			imgOrig = Image.FromFile(imgPath+"bar.png");
+			imgBarOrig = Image.FromFile(imgPath+"bar_text.png");
+			imgClockBkg = Image.FromFile(imgPath+"clock.png");
+			imgClockMin = Image.FromFile(imgPath+"clock_min.png");
+			imgClockHor = Image.FromFile(imgPath+"clock_hour.png");
+			imgButPrev = Image.FromFile(imgPath+"bar_prev.png");
+			imgButPrevOver = Image.FromFile(imgPath+"bar_prev_over.png");
+			imgButPrevDown = Image.FromFile(imgPath+"bar_prev_down.png");
+			imgButNext = Image.FromFile(imgPath+"bar_next.png");
+			imgButNextOver = Image.FromFile(imgPath+"bar_next_over.png");
+			imgButNextDown = Image.FromFile(imgPath+"bar_next_down.png");
+			imgButLogo = Image.FromFile(imgPath+"bar_logo.png");
+			imgPrio1 = Image.FromFile(imgPath+"prio1.png");
+			imgPrio2 = Image.FromFile(imgPath+"prio2.png");
+			imgPrio3 = Image.FromFile(imgPath+"prio3.png");
+			imgTrayBkg1 = Image.FromFile(imgPath+"tray1.png");
+			imgTrayBkg2 = Image.FromFile(imgPath+"tray2.png");
+			imgTrayBkg3 = Image.FromFile(imgPath+"tray3.png");
+			
+			font = new Font("Arial", 8.25f, FontStyle.Bold);
+			brush = new SolidBrush(Color.WhiteSmoke);
+			brushDown = new SolidBrush(Color.FromArgb(180, 180, 200));
+			brushOut = new SolidBrush(Color.FromArgb(255, 220, 50));
+			fontTray = new Font("Arial", 7f, FontStyle.Bold);
+			brushTray = new TextureBrush(Image.FromFile(imgPath+"tray_text.png"));
+			
+			// smoothMove moves a tenth of the remaining distance per frame.
+			interlation = 10;
+			o = 1;
+			drawReg(false, 0);
+			
+			ff = new filofax();
+			opt = new options();
+			prcNM = Process.GetProcessesByName("on05");
+			
+			clock.Start();
+			ani.Start();
+			timer2.Start();
+			
+			// A missing network must not hold the bar up.
+			Thread tStartup = new Thread(new ThreadStart(traceStartup));
+			tStartup.IsBackground = true;
+			tStartup.Start();
+		}
+		
+		private void FormMain_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e) {
+			mouseDown = true;
+			bPerformClick = true;
+			// MouseMove places the form at MousePosition plus this offset.
+			mouse_offset = new Point(this.Location.X-Control.MousePosition.X, this.Location.Y-Control.MousePosition.Y);
+			SizeX = this.Size.Width;
+			// The companion bar keeps its position under its own key; dock to it while it runs.
+			prcNM = new Process[0];
+			if(rgTsfsNM != null){
+				try{
+					nmLoc = new Point(Convert.ToInt32(rgTsfsNM.GetValue("locX").ToString()), Convert.ToInt32(rgTsfsNM.GetValue("locY").ToString()));
+					nmSizeX = SizeX;
+					prcNM = Process.GetProcessesByName("on05");
+				} catch {}
+			}
+		}
+		
 		private void formMain_Load(object sender, System.EventArgs e) {
 			try {
 				Point p = new Point(0, 0);
@@ -922,6 +1001,8 @@ namespace milavia {
 					path.AddArc(-1, -1, 26, 26, -90, -180);
 					path.AddArc(190, -1, 27, 26, 90, -180);
 				}
+				// Mono's GDI+ leaves an open figure out of the region, so the outline is closed.
+				path.CloseFigure();
 				Region = new Region(path);
 			} catch {}
 		}

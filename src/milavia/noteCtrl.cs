@@ -49,6 +49,32 @@ namespace milavia {
             this.MouseLeave += new EventHandler(noteCtrl_MouseLeave);
         }
 
+        /// <summary>
+        /// Keeps the date and past flag for noteCtrl_Click and shows the marker of the priority,
+        /// with the entry's date written on it.
+        /// </summary>
+        public void update(int prio, long ts, bool past1) {
+            date = new DateTime(ts);
+            past = past1;
+
+            if (past) {
+                imgNote = new Bitmap(prio == 3 ? filofax.imgNote3 : prio == 2 ? filofax.imgNote2 : filofax.imgNote1);
+                imgOver = new Bitmap(prio == 3 ? filofax.imgOver3 : prio == 2 ? filofax.imgOver2 : filofax.imgOver1);
+            } else {
+                imgNote = new Bitmap(prio == 3 ? filofax.imgNote3N : prio == 2 ? filofax.imgNote2N : filofax.imgNote1N);
+                imgOver = new Bitmap(prio == 3 ? filofax.imgOver3N : prio == 2 ? filofax.imgOver2N : filofax.imgOver1N);
+            }
+
+            foreach (Bitmap b in new Bitmap[] { imgNote, imgOver }) {
+                Graphics g = Graphics.FromImage(b);
+                g.DrawString(date.Day + "." + date.Month, font, brush, 1, 3);
+                g.Dispose();
+            }
+
+            this.BackgroundImage = imgNote;
+            this.Visible = true;
+        }
+
         #region UI CTRL
         /// <summary>
         /// Restores the plain image, replacing the hover image shown while the pointer is over the

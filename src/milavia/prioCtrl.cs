@@ -32,21 +32,21 @@ namespace milavia {
         public int prio = 0;
 
         /// <summary>
-        /// The images are read from the ui\default folder under the startup path, and
+        /// The images are read from the ui/default folder under the startup path, and
         /// Image.FromFile throws if any file is missing. Until the first click or chgPrio call, the
         /// buttons show the images from the resource file instead.
         /// </summary>
         public prioCtrl() {
             // prepare images
-            imgPrio1 = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio1.bmp");
-            imgPrio2 = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio2.bmp");
-            imgPrio3 = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio3.bmp");
-            imgPrio1Active = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio1_active.bmp");
-            imgPrio2Active = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio2_active.bmp");
-            imgPrio3Active = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio3_active.bmp");
-            imgPrio1Hover = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio1_hover.bmp");
-            imgPrio2Hover = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio2_hover.bmp");
-            imgPrio3Hover = Image.FromFile(Application.StartupPath + @"\ui\default\editPrio3_hover.bmp");
+            imgPrio1 = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio1.bmp");
+            imgPrio2 = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio2.bmp");
+            imgPrio3 = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio3.bmp");
+            imgPrio1Active = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio1_active.bmp");
+            imgPrio2Active = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio2_active.bmp");
+            imgPrio3Active = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio3_active.bmp");
+            imgPrio1Hover = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio1_hover.bmp");
+            imgPrio2Hover = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio2_hover.bmp");
+            imgPrio3Hover = Image.FromFile(Application.StartupPath + @"/ui/default/editPrio3_hover.bmp");
             InitializeComponent();
         }
 
