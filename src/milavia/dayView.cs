@@ -50,7 +50,7 @@ namespace milavia {
 
             brushSub = new SolidBrush(Color.FromArgb(108, 118, 129));
             brushTxt = new SolidBrush(Color.FromArgb(88, 98, 109));
-            brushFin = new SolidBrush(Color.FromArgb(168, 178, 189));
+            brushFin = new SolidBrush(Color.FromArgb(250, 250, 245));
 
             imgPrio1 = Image.FromFile(formMain.imgPath + "prio1.png");
             imgPrio2 = Image.FromFile(formMain.imgPath + "prio2.png");
