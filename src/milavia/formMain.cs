@@ -191,7 +191,8 @@ namespace milavia {
 			
 			ff = new filofax();
 			opt = new options();
-			prcNM = Process.GetProcessesByName("on05");
+			// FormMain_MouseDown looks for the companion bar; until then there is none.
+			prcNM = new Process[0];
 			
 			clock.Start();
 			ani.Start();
