@@ -5,6 +5,13 @@ using Xunit;
 
 namespace milavia.Tests {
 	public class licenceTests {
+		/// <summary>A start that finds the given trial stamp.</summary>
+		static formMain startStamped(string stamp) {
+			app.clean();
+			app.key().SetValue("ot_ts_fs", stamp);
+			return new formMain();
+		}
+
 		[Fact]
 		public void The_serial_check_refuses_every_serial_and_the_dialog_says_so() {
 			serial s = new serial();
@@ -30,9 +37,7 @@ namespace milavia.Tests {
 
 		[Fact]
 		public void A_stamp_of_an_older_build_starts_the_trial_again() {
-			app.clean();
-			app.key().SetValue("ot_ts_fs", "0500:" + DateTime.Now.AddDays(-30).Ticks);
-			formMain f = new formMain();
+			formMain f = startStamped("0500:" + DateTime.Now.AddDays(-30).Ticks);
 			Assert.False(f.expired);
 			Assert.Equal("7 days remaining", formMain.expires);
 			Assert.StartsWith("0613:", (string)app.key().GetValue("ot_ts_fs"));
@@ -40,9 +45,7 @@ namespace milavia.Tests {
 
 		[Fact]
 		public void A_stamp_over_seven_days_old_fades_the_bar_out_and_opens_the_serial_dialog() {
-			app.clean();
-			app.key().SetValue("ot_ts_fs", "0613:" + DateTime.Now.AddDays(-8).Ticks);
-			formMain f = new formMain();
+			formMain f = startStamped("0613:" + DateTime.Now.AddDays(-8).Ticks);
 			Assert.True(f.expired);
 			Assert.True(f.seri.Visible);
 			app.handler(f, "ani_Tick");

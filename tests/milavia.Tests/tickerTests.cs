@@ -15,6 +15,13 @@ namespace milavia.Tests {
 			return DateTime.Today.AddDays(1).AddHours(hour);
 		}
 
+		/// <summary>Grabs the bar at (from) and drags it with the pointer standing still.</summary>
+		static void drag(formMain f, Point from) {
+			f.Location = from;
+			app.call(f, "FormMain_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 50, 10, 0));
+			app.call(f, "FormMain_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, 50, 10, 0));
+		}
+
 		[Fact]
 		public void Start_draws_clock_ticker_priority_and_tray_icon() {
 			formMain f = app.start(app.line(tomorrow(9), "call", "bob", 3));
@@ -106,9 +113,7 @@ namespace milavia.Tests {
 		[Fact]
 		public void A_drag_saves_the_position_and_the_next_start_restores_it() {
 			formMain f = app.start();
-			f.Location = new Point(300, 200);
-			app.call(f, "FormMain_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 50, 10, 0));
-			app.call(f, "FormMain_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, 50, 10, 0));
+			drag(f, new Point(300, 200));
 			Assert.Equal(new Point(300, 200), f.Location);
 
 			formMain next = new formMain();
@@ -119,9 +124,7 @@ namespace milavia.Tests {
 		[Fact]
 		public void A_drag_snaps_to_the_left_and_top_edges_and_docks_beside_the_companion() {
 			formMain f = app.start();
-			f.Location = new Point(5, 4);
-			app.call(f, "FormMain_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 50, 10, 0));
-			app.call(f, "FormMain_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, 50, 10, 0));
+			drag(f, new Point(5, 4));
 			Assert.Equal(new Point(0, 0), f.Location);
 
 			Microsoft.Win32.RegistryKey nm = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\io\\on05");
@@ -133,9 +136,7 @@ namespace milavia.Tests {
 			try {
 				Thread.Sleep(300);
 				f = new formMain();
-				f.Location = new Point(600 - 217 + 3, 302);
-				app.call(f, "FormMain_MouseDown", null, new MouseEventArgs(MouseButtons.Left, 1, 50, 10, 0));
-				app.call(f, "FormMain_MouseMove", null, new MouseEventArgs(MouseButtons.Left, 0, 50, 10, 0));
+				drag(f, new Point(600 - 217 + 3, 302));
 				Assert.Equal(new Point(600 - 218, 300), f.Location);
 			} finally {
 				p.Kill();
