@@ -733,6 +733,7 @@ namespace milavia
 			System.DateTime delTime = new System.DateTime(selDate.Year, selDate.Month, 
 				selDate.Day, selItem, 0, 0);
 			delData(delTime.Ticks);
+			sortData();
 			updateData();
 			this.BackgroundImage = view.drawEntrys();
 			showEdit(false);

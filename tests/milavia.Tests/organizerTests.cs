@@ -86,6 +86,7 @@ namespace milavia.Tests {
 			app.handler(ff, "butDel_Click");
 			Assert.Empty(File.ReadAllLines(app.entries));
 			Assert.Empty(ff.data);
+			Assert.Empty(formMain.data);
 			Assert.Equal("", app.get<dayView>(ff, "view").getValue(15).subject);
 		}
 
