@@ -72,7 +72,6 @@ namespace milavia {
             }
 
             this.BackgroundImage = imgNote;
-            this.Visible = true;
         }
 
         #region UI CTRL
