@@ -209,20 +209,19 @@ namespace milavia {
             // While filofax.bAni is set, the selection is not updated and false is returned.
             if (!filofax.bAni) {
                 int x = this.Location.X;
-                int y = this.Location.Y;
+                float y = this.Location.Y;
                 this.selectedItem = -1;//deactivate
 
-                for (int i = 0; i < alEntrys.Count; i++) {
-                    if (e.Y > y && e.Y < y + 27.5f) {
-                        // The hit zone is 195 pixels wide. The right column is offset by 293
-                        // pixels and maps row i to slot i + 12.
-                        if (e.X > x && e.X < x + 195) {
-                            this.selectedItem = i;
-                        } else if (e.X > x + 293 && e.X < x + 195 + 293) {
-                            this.selectedItem = i + 12;
-                        }
+                // Hit rows follow drawEntrys: twelve rows a column, 27.5 pixels apart.
+                for (int i = 0; i < 12; i++) {
+                    // The hit zone is 195 pixels wide. The right column is offset by 293
+                    // pixels right and 8 lower, and maps row i to slot i + 12.
+                    if (e.Y > y && e.Y < y + 27.5f && e.X > x && e.X < x + 195) {
+                        this.selectedItem = i;
+                    } else if (e.Y > y + 8 && e.Y < y + 8 + 27.5f && e.X > x + 293 && e.X < x + 195 + 293) {
+                        this.selectedItem = i + 12;
                     }
-                    y += 29;
+                    y += 27.5f;
                 }
                 // Requests a repaint only when the selection changes, including moving off every
                 // slot (-1).

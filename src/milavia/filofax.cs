@@ -500,6 +500,10 @@ namespace milavia
 		public void writeData(cEntry dat)
 		{
 			delData(dat.ts);
+			// The file keeps one line per entry with its fields parted by "}", so line breaks and
+			// "}" in the subject or text become spaces.
+			dat.subject = System.Text.RegularExpressions.Regex.Replace(dat.subject, "\r\n?|\n|}", " ");
+			dat.text = System.Text.RegularExpressions.Regex.Replace(dat.text, "\r\n?|\n|}", " ");
 			System.IO.StreamWriter w = System.IO.File.AppendText(this.file);
 			string div = "}";
 			Log(dat.ts.ToString() + div + dat.subject + div + dat.text + div + dat.ok.ToString() + div + dat.comment + div + dat.prioity.ToString(), w);
@@ -589,8 +593,8 @@ namespace milavia
 			alPast.Clear();
 			alNext.Clear();
 
-			// The day window is open at both ends: 00:00 and 23:00 of the selected day bound it,
-			// and an entry counts as inside only if its ticks are strictly between them.
+			// The day window is closed at both ends: 00:00 and 23:00 of the selected day bound it,
+			// so entries in slot 0 and slot 23 count as inside.
 			System.DateTime fmStart = new System.DateTime(selDate.Year, selDate.Month, selDate.Day, 0, 0, 0, 0);
 			System.DateTime fmEnd = new System.DateTime(selDate.Year, selDate.Month, selDate.Day, 23, 0, 0, 0);
 
@@ -598,7 +602,7 @@ namespace milavia
 			for(int i = 0; i < data.Count; i++)
 			{
 				System.DateTime dateNow = new System.DateTime(((cEntry)data[i]).ts);
-				if(dateNow.Ticks > fmStart.Ticks && dateNow.Ticks < fmEnd.Ticks)
+				if(dateNow.Ticks >= fmStart.Ticks && dateNow.Ticks <= fmEnd.Ticks)
 				{
 					// Inside entries go into the view slot for their hour, so a later entry for
 					// the same hour overwrites an earlier one.

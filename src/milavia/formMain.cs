@@ -326,6 +326,8 @@ namespace milavia {
 				HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
 				StreamReader responseReader = new StreamReader(webResponse.GetResponseStream(), Encoding.ASCII);
 				String strResult = responseReader.ReadToEnd().ToString();
+				responseReader.Close();
+				webResponse.Close();
 				
 				PostData = new object[4];
 				PostData[0] = "compare: ";
@@ -386,6 +388,7 @@ namespace milavia {
 		
 		public void createImagelist(){
 			Image imgTextBkg = Image.FromFile(imgPath+"toolbar_light.png");
+			Image imgLightBkg = Image.FromFile(imgPath+"toolbar_light_bkg.png");
 			imageListToolbar.ColorDepth = ColorDepth.Depth32Bit;
 			for(int i=0; i<imageListToolbar.Images.Count; i++) {
 				Image imgDirty = imageListToolbar.Images[i];
@@ -393,7 +396,7 @@ namespace milavia {
 				gp_modImg.CompositingMode = CompositingMode.SourceOver;
 				gp_modImg.CompositingQuality = CompositingQuality.HighQuality;
 				gp_modImg.Clear(Color.FromArgb(110,110,130));
-				gp_modImg.DrawImageUnscaled(Image.FromFile(imgPath+"toolbar_light_bkg.png"), 0, 0);
+				gp_modImg.DrawImageUnscaled(imgLightBkg, 0, 0);
 				// Each entry takes the slice of the strip that starts at i*25.
 				gp_modImg.DrawImage(imgTextBkg, 0, 0, new Rectangle(i*25, 0, 25+i*25, 20), GraphicsUnit.Pixel);
 				gp_modImg.Flush();
@@ -402,6 +405,8 @@ namespace milavia {
 				gp_modImg.Dispose();
 				imgDirty.Dispose();
 			}
+			imgTextBkg.Dispose();
+			imgLightBkg.Dispose();
 		}
 		
 		public void advMenuClick(Object obj, EventArgs e){
@@ -739,7 +744,7 @@ namespace milavia {
 			gBar.TextRenderingHint = TextRenderingHint.AntiAlias;
 			// Text is clipped to the 170 px window of the bar, so the scrolling string slides in
 			// and out of view.
-			gBar.Clip = new Region(new Rectangle(2, 0, 170, 25));
+			gBar.SetClip(new Rectangle(2, 0, 170, 25));
 			
 			sCnt = getContent();
 			
@@ -785,6 +790,8 @@ namespace milavia {
 			Icon ic = Icon.FromHandle(intIcon);
 			notifyIcon1.Icon = ic;
 			DestroyIcon(intIcon);
+			tG.Dispose();
+			bmpTray.Dispose();
 		}
 		
 		private void drawPrio(Graphics g){
@@ -802,13 +809,13 @@ namespace milavia {
 		private string getContent(){
 			DateTime dtM = DateTime.Now;
 			DateTime dtTodayFrom = new DateTime(dtM.Year, dtM.Month, dtM.Day, 0, 0, 0, 0);
-			// The "today" window ends at 23:00 and both bounds are exclusive. Entries at exactly
-			// midnight or after 23:00 use the weekday form.
+			// The "today" window ends at 23:00 and both bounds are inclusive, as in the organizer's
+			// day page. Entries after 23:00 use the weekday form.
 			DateTime dtTodayTo = new DateTime(dtM.Year, dtM.Month, dtM.Day, 23, 0, 0, 0);
 			
 			try{
 				DateTime dt = new DateTime(((cEntry)data[dspItem]).ts);
-				if(((cEntry)data[dspItem]).ts > dtTodayFrom.Ticks && ((cEntry)data[dspItem]).ts < dtTodayTo.Ticks){
+				if(((cEntry)data[dspItem]).ts >= dtTodayFrom.Ticks && ((cEntry)data[dspItem]).ts <= dtTodayTo.Ticks){
 					sTmpBefore = "today "+dt.Hour+"°°: ";
 				} else {
 					sTmpBefore = sDays[((int)dt.DayOfWeek)]+" "+dt.Day+"."+dt.Month+" "+dt.Hour+"°°: ";
@@ -955,10 +962,10 @@ namespace milavia {
 		}
 		
 		private void drawClock(Graphics g){
-			// Minute hand moves 6° per minute. Hour hand moves 30° per hour plus Minute*6/30 in
-			// integer division. Example at 14:40: minute 240°, hour 420 + 8 = 428°.
+			// Minute hand moves 6° per minute. Hour hand moves 30° per hour plus Minute*6/12 in
+			// integer division. Example at 14:40: minute 240°, hour 420 + 20 = 440°.
 			minAngle = DateTime.Now.Minute*6;
-			horAngle = (DateTime.Now.Hour*30+(DateTime.Now.Minute*6)/30);
+			horAngle = (DateTime.Now.Hour*30+(DateTime.Now.Minute*6)/12);
 			
 			Image imgClock = (Image)imgClockBkg.Clone();
 			Image imgMin = (Image)imgClockMin.Clone();

@@ -34,6 +34,10 @@ namespace milavia {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing) {
+                font.Dispose();
+                brush.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -54,6 +54,11 @@ namespace milavia {
             if (disposing && (components != null)) {
                 components.Dispose();
             }
+            if (disposing) {
+                foreach (Image img in new Image[] { imgPrio1, imgPrio2, imgPrio3, imgPrio1Active, imgPrio2Active, imgPrio3Active, imgPrio1Hover, imgPrio2Hover, imgPrio3Hover }) {
+                    img.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 

@@ -19,7 +19,7 @@ namespace milavia.Tests {
 		static void edit(filofax ff, int slot) {
 			dayView view = app.get<dayView>(ff, "view");
 			int x = slot < 12 ? 60 : 353;
-			view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, x, 30 + (slot % 12) * 29 + 10, 0));
+			view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, x, (int)(30 + (slot % 12) * 27.5f) + 14, 0));
 			app.handler(ff, "formMain_Click");
 		}
 
@@ -44,6 +44,14 @@ namespace milavia.Tests {
 
 			Assert.True(view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, 353, 30 + 2 * 29 + 10, 0)));
 			Assert.Equal(14, view.selectedItem);
+			// Hit rows stand where the rows are drawn, and no slot lies below the twelfth row.
+			view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, 60, 30 + 10 * 28, 0));
+			Assert.Equal(10, view.selectedItem);
+			view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, 60, 370, 0));
+			Assert.Equal(-1, view.selectedItem);
+			view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, 353, 385, 0));
+			Assert.Equal(-1, view.selectedItem);
+			view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, 353, 30 + 2 * 29 + 10, 0));
 			view.o = 0;
 			Bitmap page = (Bitmap)view.drawEntrys();
 			Assert.Equal(30, view.o);
@@ -65,6 +73,12 @@ namespace milavia.Tests {
 			Assert.Equal("dentist", ((cEntry)formMain.data[0]).subject);
 			Assert.Equal("dentist", app.get<dayView>(ff, "view").getValue(9).subject);
 			Assert.False(app.get<Panel>(ff, "pEdit").Visible);
+
+			// Line breaks and the field separator stay inside the entry's one line.
+			edit(ff, 10);
+			type(ff, "x\r\ny", "a}b", 1);
+			app.handler(ff, "butOk_Click");
+			Assert.EndsWith("}x y}a b}False}no}1", File.ReadAllLines(app.entries)[1]);
 		}
 
 		[Fact]
@@ -163,12 +177,16 @@ namespace milavia.Tests {
 			DateTime day = DateTime.Today.AddDays(10);
 			filofax ff = open(day);
 			ff.data.Add(entry(day.AddDays(-1).AddHours(10), "before"));
+			ff.data.Add(entry(day, "midnight"));
 			ff.data.Add(entry(day.AddHours(10), "inside"));
+			ff.data.Add(entry(day.AddHours(23), "eleven"));
 			ff.data.Add(entry(day.AddHours(23).AddMinutes(30), "late"));
 			ff.data.Add(entry(day.AddDays(1).AddHours(8), "after"));
 			ff.updateData();
 
+			Assert.Equal("midnight", app.get<dayView>(ff, "view").getValue(0).subject);
 			Assert.Equal("inside", app.get<dayView>(ff, "view").getValue(10).subject);
+			Assert.Equal("eleven", app.get<dayView>(ff, "view").getValue(23).subject);
 			Assert.Equal(new[] { "before" }, app.get<ArrayList>(ff, "alPast").Cast<cEntry>().Select(e => e.subject));
 			Assert.Equal(new[] { "late", "after" }, app.get<ArrayList>(ff, "alNext").Cast<cEntry>().Select(e => e.subject));
 		}

@@ -67,6 +67,8 @@ namespace milavia.Tests {
 			DateTime today = DateTime.Today.AddHours(14);
 			formMain.data.Add(new cEntry(today.Ticks, "dentist", "bring card", false, "no", 1));
 			Assert.Equal("» today 14°°: dentist - bring card", app.call(f, "getContent"));
+			formMain.data[0] = new cEntry(DateTime.Today.AddHours(23).Ticks, "late", "x", false, "no", 1);
+			Assert.Equal("» today 23°°: late - x", app.call(f, "getContent"));
 
 			formMain.data[0] = new cEntry(new DateTime(2030, 5, 3, 9, 0, 0).Ticks, "a", "b", false, "no", 1);
 			Assert.Equal("» fri. 3.5 9°°: a - b", app.call(f, "getContent"));
