@@ -418,7 +418,7 @@ namespace milavia
 			this.Text = "orangeTask";
 			this.TopMost = true;
 			this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.filofax_MouseDown);
-			this.Click += new System.EventHandler(this.formMain_Click);
+			this.Click += new System.EventHandler(this.filofax_Click);
 			this.Load += new System.EventHandler(this.filofax_Load);
 			this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.filofax_MouseUp);
 			this.Paint += new System.Windows.Forms.PaintEventHandler(this.filofax_Paint);
@@ -659,7 +659,7 @@ namespace milavia
 			}
 		}
 
-		private void formMain_Click(object sender, System.EventArgs e)
+		private void filofax_Click(object sender, System.EventArgs e)
 		{
 			selItem = view.selectedItem;
 			if(selItem != -1)

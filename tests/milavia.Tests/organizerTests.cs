@@ -20,7 +20,7 @@ namespace milavia.Tests {
 			dayView view = app.get<dayView>(ff, "view");
 			int x = slot < 12 ? 60 : 353;
 			view.mouseMove(new MouseEventArgs(MouseButtons.None, 0, x, (int)(30 + (slot % 12) * 27.5f) + 14, 0));
-			app.handler(ff, "formMain_Click");
+			app.handler(ff, "filofax_Click");
 		}
 
 		static void type(filofax ff, string subject, string text, int prio) {
