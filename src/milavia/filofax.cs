@@ -618,9 +618,9 @@ namespace milavia
 				}
 			}
 
-			// CMySort1 sorts newest first, so past notes begin with the nearest day. Next notes
+			// CMySortDesc sorts newest first, so past notes begin with the nearest day. Next notes
 			// use CMySort and begin with the soonest.
-			alPast.Sort(new CMySort1());
+			alPast.Sort(new CMySortDesc());
 			alNext.Sort(new CMySort());
 		}
 		private void filofax_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -1136,7 +1136,7 @@ namespace milavia
 		/// The parameters are declared in swapped order, so this comparer sorts timestamps in
 		/// descending order.
 		/// </summary>
-		private class CMySort1 : System.Collections.IComparer
+		private class CMySortDesc : System.Collections.IComparer
 		{
 			public int Compare(object y, object x)
 			{
