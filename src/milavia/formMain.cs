@@ -311,33 +311,16 @@ namespace milavia {
 
 		private void traceStartup() {
 			try{
-				object[] PostData = new object[7];
-				PostData[0] = "http://www.vendor.example/ff05_startup.php?build=";
-				PostData[1] = build;
-				PostData[2] = "&cpu=";
-				PostData[3] = Environment.GetEnvironmentVariable("NUMBER_OF_PROCESSORS");
-				PostData[4] = Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER");
-				PostData[5] = "&win=";
-				PostData[6] = Environment.OSVersion;
-				
 				// Sends the build, processor and OS values as a query string. Every failure is
 				// ignored.
-				HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.Create(String.Concat(PostData));
+				HttpWebRequest webRequest = (HttpWebRequest)HttpWebRequest.Create("http://www.vendor.example/ff05_startup.php?build="+build+"&cpu="+Environment.GetEnvironmentVariable("NUMBER_OF_PROCESSORS")+Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER")+"&win="+Environment.OSVersion);
 				HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
 				StreamReader responseReader = new StreamReader(webResponse.GetResponseStream(), Encoding.ASCII);
-				String strResult = responseReader.ReadToEnd().ToString();
+				String strResult = responseReader.ReadToEnd();
 				responseReader.Close();
 				webResponse.Close();
 				
-				PostData = new object[4];
-				PostData[0] = "compare: ";
-				PostData[1] = Convert.ToInt32(strResult);
-				PostData[2] = " ";
-				PostData[3] = Convert.ToInt32(build);
-				Console.WriteLine(String.Concat(PostData));
-				
-				int iResult = Convert.ToInt32(strResult);
-				int iResult2 = Convert.ToInt32(build);
+				Console.WriteLine("compare: "+Convert.ToInt32(strResult)+" "+Convert.ToInt32(build));
 				
 				Console.WriteLine(strResult);
 			} catch {}
