@@ -71,7 +71,7 @@ namespace milavia {
 		public static Microsoft.Win32.RegistryKey rgTsfsNM = null;
 		
 		
-		public static float posX = 150;
+		public static float posX = cPosX;
 		public static float posXto = 15;
 		public static int dspItem = 0;
 		
