@@ -733,12 +733,12 @@ namespace milavia {
 			
 			if(hover == true){
 				if(mouseDown){
-					gBar.DrawString(sCnt, font, brushDown, 0+posX, 2);
+					gBar.DrawString(sCnt, font, brushDown, posX, 2);
 				} else {
-					drawStringOut(gBar, sCnt, font, brush, brushOut, 0+posX, 2);
+					drawStringOut(gBar, sCnt, font, brush, brushOut, posX, 2);
 				}
 			} else {
-				gBar.DrawString(sCnt, font, brush, 0+posX, 2);
+				gBar.DrawString(sCnt, font, brush, posX, 2);
 			}
 
 			gBar.Flush();
@@ -765,7 +765,7 @@ namespace milavia {
 			
 			tG = Graphics.FromImage(bmpTray);
 			// Drawn at the bar's posX, so the tray text scrolls in step with the bar.
-			tG.DrawString(sCnt, fontTray, brushTray, 0+posX, 1);
+			tG.DrawString(sCnt, fontTray, brushTray, posX, 1);
 			
 			// Icon.FromHandle does not take ownership of the handle from GetHicon, so the handle
 			// is released explicitly.
@@ -804,7 +804,7 @@ namespace milavia {
 					sTmpBefore = sDays[((int)dt.DayOfWeek)]+" "+dt.Day+"."+dt.Month+" "+dt.Hour+"°°: ";
 				}
 				sTmpGetContent = "» "+
-								sTmpBefore+""+
+								sTmpBefore+
 				                ((cEntry)data[dspItem]).subject+
 				                " - "+((cEntry)data[dspItem]).text;
 			} catch {
