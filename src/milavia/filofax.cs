@@ -446,7 +446,7 @@ namespace milavia
 				try
 				{
 				string[] splitted = line.Split(new char[]{'}'});
-				data.Add(new cEntry(System.Convert.ToInt64(splitted.GetValue(0).ToString()), splitted.GetValue(1).ToString(), splitted.GetValue(2).ToString(), System.Convert.ToBoolean(splitted.GetValue(3).ToString()), splitted.GetValue(4).ToString(), System.Convert.ToInt32(splitted.GetValue(5).ToString())));
+				data.Add(new cEntry(System.Convert.ToInt64(splitted[0]), splitted[1], splitted[2], System.Convert.ToBoolean(splitted[3]), splitted[4], System.Convert.ToInt32(splitted[5])));
 				}
 				catch{}
 			}
@@ -465,7 +465,7 @@ namespace milavia
 				try
 				{
 					string[] splitted = line.Split(new char[]{'}'});
-					if(System.Convert.ToInt64(splitted.GetValue(0)) != delTs)
+					if(System.Convert.ToInt64(splitted[0]) != delTs)
 					{
 						tmpData.Add(line);
 					}
